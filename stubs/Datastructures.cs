@@ -1,0 +1,17 @@
+// Stand-in for the game's API, written only from what the mod calls; the game provides the real one.
+using Newtonsoft.Json.Linq;
+
+namespace Vintagestory.API.Datastructures;
+
+public class JsonObject
+{
+    private readonly JToken? token;
+
+    public JsonObject(JToken? token) => this.token = token;
+
+    // A missing key gives an empty JsonObject.
+    public JsonObject this[string key] => new((token as JObject)?[key]);
+
+    public T AsObject<T>(T defaultValue) =>
+        token == null || token.Type == JTokenType.Null ? defaultValue : token.ToObject<T>()!;
+}
