@@ -1,4 +1,4 @@
-// Stand-in for the game's API, written only from what the mod calls; the game provides the real one.
+// Stand-in for the game's API: only the members that the mod calls.
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
