@@ -6,14 +6,15 @@ using Vintagestory.API.Common;
 using Vintagestory.API.Common.Entities;
 using Vintagestory.API.MathTools;
 
-// Does the game's part: starts the mod, loads an item's behavior by its registered name, poses a player.
+// Does the game's part: starts the mod, loads the item's behavior by its registered name.
 var api = new ClientApi();
 new QuiversAndSheathsModSystem().Start(api);
 var json = File.ReadAllText(args.Length > 0 ? args[0] : "example/sling.json");
 var behavior = (BackSlingRenderConfigBehavior)api.CreateCollectibleBehavior("BackSlingRenderConfig", new CollectibleObject(), json);
 
-var part = new ElementPose { ForElement = new ShapeElement { Name = "UpperTorso" }, AnimModelMatrix = new Matrixf().Identity().Translate(0, 1.2, 0.1).Values };
-var root = new ElementPose { ForElement = new ShapeElement { Name = "Root" }, AnimModelMatrix = new Matrixf().Identity().Values, ChildElementPoses = { part } };
+// The named part sits below the root, each with its animated matrix.
+var part = new ElementPose { ForElement = new() { Name = "UpperTorso" }, AnimModelMatrix = new Matrixf().Identity().Translate(0, 1.2, 0.1).Values };
+var root = new ElementPose { ForElement = new() { Name = "Root" }, AnimModelMatrix = new Matrixf().Identity().Values, ChildElementPoses = { part } };
 var player = new EntityPlayer
 {
     Pos = { X = 100.5, InternalY = 64, Z = -20.5 },
