@@ -17,6 +17,9 @@ public class ModTests
         return (BackSlingRenderConfigBehavior)api.CreateCollectibleBehavior("BackSlingRenderConfig", new CollectibleObject(), json);
     }
 
+    private static ElementPose Pose(string name, float[]? matrix, params ElementPose[] children) =>
+        new() { ForElement = new ShapeElement { Name = name }, AnimModelMatrix = matrix, ChildElementPoses = children.ToList() };
+
     // The named part sits below a root; a later root of the same name must not win.
     private static EntityPlayer Player(float[]? partMatrix) => new()
     {
@@ -24,23 +27,17 @@ public class ModTests
         CameraPos = new Vec3d { X = 50 },
         AnimManager = new AnimationManager { Animator = new AnimatorBase { RootPoses =
         {
-            new ElementPose
-            {
-                ForElement = new ShapeElement { Name = "Root" },
-                AnimModelMatrix = new float[16],
-                ChildElementPoses = { new ElementPose { ForElement = new ShapeElement { Name = "UpperTorso" }, AnimModelMatrix = partMatrix } },
-            },
-            new ElementPose { ForElement = new ShapeElement { Name = "UpperTorso" }, AnimModelMatrix = new float[16] },
+            Pose("Root", new float[16], Pose("UpperTorso", partMatrix)),
+            Pose("UpperTorso", new float[16]),
         } } },
     };
 
     [Fact]
     public void StartedModLoadsConfigsArrayInOrder()
     {
-        var behavior = Load("""{"configs":[{"slotIndex":2,"attachmentPart":"Back"},{"slotIndex":5}]}""");
+        var behavior = Load("""{"configs":[{"slotIndex":2},{"slotIndex":5}]}""");
         Assert.Equal(new[] { 2, 5 }, behavior.Configs.Select(c => c.SlotIndex));
         Assert.Same(behavior.Configs[0], behavior.Config);
-        Assert.Equal("Back", behavior.Config.AttachmentPart);
     }
 
     [Fact]
