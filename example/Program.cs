@@ -9,7 +9,7 @@ using Vintagestory.API.MathTools;
 // Does the game's part: starts the mod, loads the item's behavior by its registered name.
 var api = new ClientApi();
 new QuiversAndSheathsModSystem().Start(api);
-var json = File.ReadAllText(args.Length > 0 ? args[0] : "example/sling.json");
+var json = File.ReadAllText(args.Length > 0 ? args[0] : Path.Combine(AppContext.BaseDirectory, "sling.json"));
 var behavior = (BackSlingRenderConfigBehavior)api.CreateCollectibleBehavior("BackSlingRenderConfig", new CollectibleObject(), json);
 
 // The named part sits below the root, each with its animated matrix.
